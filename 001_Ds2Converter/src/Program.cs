@@ -74,10 +74,10 @@ namespace Ds2Converter
 
         public static void WriteConvertLog(string Info)
         {
-            // CodeBase is a file URI; its directory form starts with a six-character scheme
-            // prefix, which Substring(6) strips to leave a local path.
-            string ConvertLogFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6) + @"\Ds2Convert.log";
-            string OldConvertLogFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6) + @"\OldDs2Convert.log";
+            // CodeBase is a file URI; its LocalPath is the program's own path, so the log lands
+            // beside the program on any platform.
+            string ConvertLogFile = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + @"\Ds2Convert.log";
+            string OldConvertLogFile = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + @"\OldDs2Convert.log";
             if (File.Exists(ConvertLogFile))
             {
                 FileInfo fileInfo = new FileInfo(ConvertLogFile);
@@ -110,17 +110,18 @@ namespace Ds2Converter
 
         public static bool IsFileLocked(string file)
         {
-            FileInfo fileInfo = new FileInfo(file);
             FileStream stream = null;
 
             try
             {
+                FileInfo fileInfo = new FileInfo(file);
                 // Opening for read-write with no sharing fails with IOException while any other
                 // process holds the file; a missing file is FileNotFoundException, an IOException,
-                // so it also counts as locked.
+                // so it also counts as locked, and so does an empty path (no arguments), which
+                // throws ArgumentException.
                 stream = fileInfo.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is ArgumentException)
             {
                 return true;
             }
