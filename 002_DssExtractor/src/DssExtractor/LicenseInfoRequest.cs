@@ -498,7 +498,7 @@ namespace DssExtractor
             this.Close();
         }
 
-        private bool ReadLicenseFile()
+        internal bool ReadLicenseFile()
         {
             bool blnReturn = false;
             String licNum = "";

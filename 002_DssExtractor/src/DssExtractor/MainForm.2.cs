@@ -97,5 +97,78 @@ namespace DssExtractor
                 }
             }
         }
+
+        /// <summary>
+        /// Reads Reg.dat through the licence form's own check and takes its verdict.
+        /// </summary>
+        private void ReadLicenseFile()
+        {
+            using (LicenseInfoRequest licenseForm = new LicenseInfoRequest() { xLocation = this.Location.X, yLocation = this.Location.Y })
+            {
+                licenseForm.ReadLicenseFile();
+                this.IsLicensed = licenseForm.IsLicensed;
+            }
+        }
+
+        /// <summary>
+        /// True while a Manual Download is copying and transporting the picked files.
+        /// </summary>
+        private bool ManualDownload()
+        {
+            return this.ManualDownloading;
+        }
+
+        private void tsmiQuery_Click(object sender, EventArgs e)
+        {
+            this.Query = this.Query == "true" ? "false" : "true";
+            this.tsmiQuery.Checked = this.Query == "true";
+        }
+
+        /// <summary>
+        /// Copies the audio files the user picks into the UserSelect holding folder and transports
+        /// them.
+        /// </summary>
+        private void tsmiManualDownload_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog openFileDialog = new OpenFileDialog())
+            {
+                openFileDialog.Multiselect = true;
+                openFileDialog.Filter = "Audio files|*.dss;*.ds2;*.mp3;*.wma;*.wav;*.m4a";
+                if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                this.ManualDownloading = true;
+                foreach (string file in openFileDialog.FileNames)
+                {
+                    try
+                    {
+                        File.Copy(file, this.UserSelectTmp + Path.GetFileName(file));
+                        this.WriteSystemLog(Path.GetFileName(file) + " copied to " + this.UserSelectTmp);
+                    }
+                    catch (Exception ex)
+                    {
+                        this.WriteErrorLog("Error copying " + file + " - " + ex.Message);
+                    }
+                }
+                this.TransportJobs();
+                this.ManualDownloading = false;
+            }
+        }
+
+        private void tsmiLicense_Click(object sender, EventArgs e)
+        {
+            using (LicenseInfoRequest licenseForm = new LicenseInfoRequest() { xLocation = this.Location.X, yLocation = this.Location.Y })
+            {
+                licenseForm.ShowDialog(this);
+                this.IsLicensed = licenseForm.IsLicensed;
+            }
+        }
+
+        private void RetryTimer_Tick(object sender, EventArgs e)
+        {
+            this.RetryTimer.Enabled = false;
+            this.TransportJobs();
+        }
     }
 }

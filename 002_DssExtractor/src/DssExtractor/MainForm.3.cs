@@ -977,6 +977,104 @@ namespace DssExtractor
             ssw.Close();
          }
       }
+
+      /// <summary>
+      /// Waits the given milliseconds while the window stays responsive.
+      /// </summary>
+      private void PauseApp(int ms)
+      {
+         DateTime end = DateTime.Now.AddMilliseconds(ms);
+         while(DateTime.Now < end)
+         {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(10);
+         }
+      }
+
+      /// <summary>
+      /// True while the file cannot be opened read-write with no sharing (in use, or missing).
+      /// </summary>
+      private bool IsFileLocked(FileInfo file)
+      {
+         try
+         {
+            using(file.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+               return false;
+         }
+         catch(IOException)
+         {
+            return true;
+         }
+      }
+
+      /// <summary>
+      /// Shows a message without waiting for it; it closes itself after the given time.
+      /// </summary>
+      private void ShowInfoForm(string message, int milliseconds, bool topMost)
+      {
+         MessageForm infoForm = new MessageForm()
+         {
+            msgText = message,
+            Text = "DssExtractorPro",
+            TopMost = topMost,
+            closeAfter = milliseconds,
+            xLocation = this.Left + 20,
+            yLocation = this.Top + 100
+         };
+         infoForm.Show();
+      }
+
+      /// <summary>
+      /// Shows a message modally; 0 milliseconds waits for OK, more closes it after that time.
+      /// </summary>
+      private void ShowConfirmForm(string text, string caption, int milliseconds)
+      {
+         using(MessageForm confirmForm = new MessageForm() { msgText = text, Text = caption, closeAfter = milliseconds,
+            xLocation = this.Left + 20, yLocation = this.Top + 100 })
+            confirmForm.ShowDialog();
+      }
+
+      /// <summary>
+      /// Asks for the subject of the named file; SubjectNumber is what was typed, "" on cancel.
+      /// </summary>
+      private void ShowGetSubject(string fileName)
+      {
+         using(Form subjectForm = new Form())
+         {
+            Label label = new Label() { Text = SubjectFieldName, Left = 10, Top = 12, AutoSize = true };
+            TextBox textBox = new TextBox() { Left = 10, Top = 36, Width = 260 };
+            Button okButton = new Button() { Text = "OK", Left = 110, Top = 68, DialogResult = DialogResult.OK };
+            Button cancelButton = new Button() { Text = "Cancel", Left = 195, Top = 68, DialogResult = DialogResult.Cancel };
+            subjectForm.Text = fileName;
+            subjectForm.ClientSize = new System.Drawing.Size(280, 100);
+            subjectForm.FormBorderStyle = FormBorderStyle.FixedDialog;
+            subjectForm.StartPosition = FormStartPosition.CenterScreen;
+            subjectForm.TopMost = true;
+            subjectForm.Controls.AddRange(new Control[] { label, textBox, okButton, cancelButton });
+            subjectForm.AcceptButton = okButton;
+            subjectForm.CancelButton = cancelButton;
+            SubjectNumber = subjectForm.ShowDialog(this) == DialogResult.OK ? textBox.Text : "";
+         }
+      }
+
+      /// <summary>
+      /// Plays the queued prompt files in order, logging any that is missing, then empties the
+      /// queue.
+      /// </summary>
+      private void PlayPrompt()
+      {
+         foreach(string prompt in playlist)
+         {
+            if(File.Exists(prompt))
+            {
+               using(SoundPlayer player = new SoundPlayer(prompt))
+                  player.PlaySync();
+            }
+            else
+               WriteErrorLog("Prompt file " + prompt + " not found");
+         }
+         playlist.Clear();
+      }
       #endregion
    }
 }

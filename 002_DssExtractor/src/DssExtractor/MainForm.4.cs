@@ -4,6 +4,8 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Management;
+using System.ComponentModel;
+using System.Net;
 
 using SocketTools.MailMessage;
 using SocketTools.SmtpClient;
@@ -3872,6 +3874,126 @@ namespace DssExtractor
 				RetryTimer.Enabled = true;
 			}
 		}  // public void TransportJobs()
+
+		/// <summary>
+		/// Posts each audio file of the folder to the configured HTTP host.
+		/// </summary>
+		private void StartHttpUpload(string folder)
+		{
+			string url = (HttpUseHttps == "true" ? "https://" : "http://") + HttpHostName + ":" + HttpPort + HttpUploadPath;
+			string fieldName = HttpFieldName, loginName = HttpLoginName, loginPW = HttpLoginPW;
+			StartUpload(AudioFiles(folder), url, file => httpClient.PostFile(url, fieldName, file, loginName, loginPW), () => Uploading = false);
+		}
+
+		/// <summary>
+		/// Posts each audio file of the folder to the alternate HTTP host, when one is set.
+		/// </summary>
+		private void StartAltHttpUpload(string folder)
+		{
+			string url = (AltUseHttps == "true" ? "https://" : "http://") + AltHostName + ":" + AltPort + AltUploadPath;
+			string fieldName = AltFieldName, loginName = AltLoginName, loginPW = AltLoginPW;
+			if (!HaveAltHttpHost)
+			{
+				WriteSystemLog("No alternate Http host is set - files stay in " + folder);
+				StartUpload(new List<string>(), url, null, () => AltUploading = false);
+				return;
+			}
+			StartUpload(AudioFiles(folder), url, file => httpClient.PostFile(url, fieldName, file, loginName, loginPW), () => AltUploading = false);
+		}
+
+		/// <summary>
+		/// Sends each audio file of the e-mail upload folder as the attachment of its own message.
+		/// </summary>
+		private void EmailJobs()
+		{
+			string from = EmailFrom, to = EmailTo;
+			smtpClient.HostName = SmtpAddress;
+			smtpClient.Secure = SmtpRequireSsl == "true";
+			smtpClient.UserName = SmtpUserName;
+			smtpClient.Password = SmtpPassword;
+			string smtpPort = SmtpPort;
+			StartUpload(AudioFiles(EmailUploadFldr), to, file =>
+			{
+				smtpClient.HostPort = Convert.ToInt32(smtpPort);
+				mailMessage.From = from;
+				mailMessage.To = to;
+				mailMessage.Subject = Path.GetFileName(file);
+				mailMessage.Attachment = file;
+				smtpClient.SendMessage(mailMessage);
+			}, () => Emailing = false);
+		}
+
+		/// <summary>
+		/// Stores each audio file of the FTP upload folder on the configured FTP server.
+		/// </summary>
+		private void FtpUploadJobs()
+		{
+			string server = "ftp://" + FtpServerAddress + ":" + FtpServerPort + "/";
+			NetworkCredential credential = new NetworkCredential(FtpUserID, FtpUserPW);
+			bool useSsl = FtpUseSsl == "true";
+			StartUpload(AudioFiles(FtpUploadFldr), server, file =>
+			{
+				FtpWebRequest request = (FtpWebRequest)WebRequest.Create(server + Path.GetFileName(file));
+				request.Method = WebRequestMethods.Ftp.UploadFile;
+				request.Credentials = credential;
+				request.EnableSsl = useSsl;
+				byte[] data = File.ReadAllBytes(file);
+				using (Stream stream = request.GetRequestStream())
+					stream.Write(data, 0, data.Length);
+				using (request.GetResponse())
+				{
+				}
+			}, () => Ftping = false);
+		}
+
+		private static List<string> AudioFiles(string folder)
+		{
+			string[] allowedExtensions = new[] { ".dss", ".ds2", ".mp3", ".wma", ".wav", ".m4a" };
+			return new List<string>(Array.FindAll(Directory.GetFiles(folder), file => Array.IndexOf(allowedExtensions, Path.GetExtension(file).ToLower()) >= 0));
+		}
+
+		/// <summary>
+		/// Sends the files in the background; a sent file is deleted, a failed one stays for the
+		/// next run. When done, on the UI thread, the results are logged, the job's flag is cleared
+		/// and, with no other job running, the window shows "Running" and is minimized.
+		/// </summary>
+		private void StartUpload(List<string> files, string destination, Action<string> sendFile, Action clearFlag)
+		{
+			List<string> sent = new List<string>();
+			List<string> errors = new List<string>();
+			BackgroundWorker worker = new BackgroundWorker();
+			worker.DoWork += delegate
+			{
+				foreach (string file in files)
+				{
+					try
+					{
+						sendFile(file);
+						File.Delete(file);
+						sent.Add(Path.GetFileName(file) + " sent to " + destination);
+					}
+					catch (Exception ex)
+					{
+						errors.Add("Error sending " + file + " to " + destination + " - " + ex.Message);
+					}
+				}
+			};
+			worker.RunWorkerCompleted += delegate
+			{
+				foreach (string line in sent)
+					WriteSystemLog(line);
+				foreach (string line in errors)
+					WriteErrorLog(line);
+				clearFlag();
+				if (!Downloading & !Transporting & !Uploading & !AltUploading & !Emailing & !Ftping)
+				{
+					tsLabel1.Text = "Running";
+					this.WindowState = FormWindowState.Minimized;
+				}
+				worker.Dispose();
+			};
+			worker.RunWorkerAsync();
+		}
 		
 	}  // end class
 }

@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Ports;
 using System.Management;
 using System.Media;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
@@ -28,6 +29,116 @@ namespace DssExtractor
 	/// </remarks>
 	public partial class MainForm : System.Windows.Forms.Form
 	{
+		// Settings read from Config.xml by ReadConfiguration, as strings.
+		string FileLife = "21", DriveWaitDelay = "0", RetryInterval = "0", HttpUploadRetryCount = "0";
+		string NoSafeRemoval = "false", ConfirmTransport = "false", PlayPrompts = "false", Query = "false", PromptForSubject = "false",
+			AllowMultipleInstances = "false", HttpUploadsAreIndependent = "false", PhilipsEOL = "false", PhilipsSyncDateTime = "false";
+		string BackupFldr = "", SubjectFieldName = "", FileNamePrefix = "", PhilipsEncryptionPassword = "";
+		string GrundigDestFld = "", PhilipsDestFld = "", UserSelectDestFld = "", OlympusDestFldA = "", OlympusDestFldB = "",
+			OlympusDestFldC = "", OlympusDestFldD = "", OlympusDestFldE = "", OlympusDestFldF = "", OlympusDestFldG = "";
+		string QueryName1 = "", QueryName2 = "", QueryName3 = "", QueryName4 = "", QueryName5 = "", QueryName6 = "", QueryName7 = "", QueryName8 = "";
+		string QueryPath1 = "", QueryPath2 = "", QueryPath3 = "", QueryPath4 = "", QueryPath5 = "", QueryPath6 = "", QueryPath7 = "", QueryPath8 = "";
+		string UseHttps = "false", HostName = "", UploadPath = "", FieldName = "", Port = "", LoginName = "", LoginPW = "",
+			ProxyHost = "", ProxyPort = "", ProxyLogin = "", ProxyPW = "";
+		string HttpUseHttps = "false", HttpHostName = "", HttpUploadPath = "", HttpFieldName = "", HttpPort = "", HttpLoginName = "", HttpLoginPW = "";
+		string AltUseHttps = "false", AltHostName = "", AltUploadPath = "", AltFieldName = "", AltPort = "", AltLoginName = "", AltLoginPW = "";
+		string EmailFrom = "", EmailTo = "", SmtpAddress = "", SmtpPort = "", SmtpRequireSsl = "false", SmtpUserName = "", SmtpPassword = "";
+		string FtpServerAddress = "", FtpServerPort = "", FtpUserID = "", FtpUserPW = "", FtpUseSsl = "false";
+
+		// Files and folders, all under the program's folder unless AlternatePaths.xml moves them.
+		string Configuration = Application.StartupPath + "\\Config.xml";
+		string SystemLog = Application.StartupPath + "\\System.log";
+		string ErrorLog = Application.StartupPath + "\\Error.log";
+		string PromptsFolder = Application.StartupPath + "\\Prompts\\";
+		string DownloadTmp = Application.StartupPath + "\\DownloadTmp\\";
+		string HttpUploadFldr = Application.StartupPath + "\\HttpUpload\\";
+		string AltHttpUploadFldr = Application.StartupPath + "\\AltHttpUpload\\";
+		string FtpUploadFldr = Application.StartupPath + "\\FtpUpload\\";
+		string EmailUploadFldr = Application.StartupPath + "\\EmailUpload\\";
+		string OlyFldATmp, OlyFldBTmp, OlyFldCTmp, OlyFldDTmp, OlyFldETmp, OlyFldFTmp, OlyFldGTmp, GrundigTmp, PhilipsTmp, UserSelectTmp;
+
+		bool Downloading, Transporting, Uploading, AltUploading, Emailing, Ftping, ManualDownloading;
+		bool loadError, StartingUp, haveQuery, HaveAltHttpHost;
+		public bool IsLicensed;
+		int HttpRetryCount;
+		List<string> playlist = new List<string>();
+		List<string> driveList = new List<string>();
+		string SubjectNumber = "";
+		Dolinay.DriveDetector driveDetector;
+
+		const int WM_SYSCOMMAND = 0x0112;
+		const int SC_CLOSE = 0xF060;
+
+		[DllImport("user32.dll")]
+		static extern int FindWindow(string lpClassName, string lpWindowName);
+		[DllImport("user32.dll")]
+		static extern int PostMessage(int hWnd, int Msg, int wParam, int lParam);
+
+		public MainForm()
+		{
+			InitializeComponent();
+
+			// AlternatePaths.xml (one row) may move the download and upload folders; a file that
+			// cannot be read makes MainForm_Shown log the error and close the program.
+			string alternatePaths = Application.StartupPath + "\\AlternatePaths.xml";
+			if (File.Exists(alternatePaths))
+			{
+				try
+				{
+					DataSet alt = new DataSet();
+					alt.ReadXml(alternatePaths);
+					DataRow row = alt.Tables[0].Rows[0];
+					string AltPath(string column, string current) => row.Table.Columns.Contains(column) ? (string)row[column] : current;
+					DownloadTmp = AltPath("DownloadTmp", DownloadTmp);
+					HttpUploadFldr = AltPath("HttpUploadFldr", HttpUploadFldr);
+					AltHttpUploadFldr = AltPath("AltHttpUploadFldr", AltHttpUploadFldr);
+					FtpUploadFldr = AltPath("FtpUploadFldr", FtpUploadFldr);
+					EmailUploadFldr = AltPath("EmailUploadFldr", EmailUploadFldr);
+				}
+				catch (Exception)
+				{
+					loadError = true;
+				}
+			}
+			OlyFldATmp = DownloadTmp + "Olympus\\FolderA\\";
+			OlyFldBTmp = DownloadTmp + "Olympus\\FolderB\\";
+			OlyFldCTmp = DownloadTmp + "Olympus\\FolderC\\";
+			OlyFldDTmp = DownloadTmp + "Olympus\\FolderD\\";
+			OlyFldETmp = DownloadTmp + "Olympus\\FolderE\\";
+			OlyFldFTmp = DownloadTmp + "Olympus\\FolderF\\";
+			OlyFldGTmp = DownloadTmp + "Olympus\\FolderG\\";
+			GrundigTmp = DownloadTmp + "Grundig\\";
+			PhilipsTmp = DownloadTmp + "Philips\\";
+			UserSelectTmp = DownloadTmp + "UserSelect\\";
+			if (loadError)
+				return;
+
+			foreach (string folder in new[] { OlyFldATmp, OlyFldBTmp, OlyFldCTmp, OlyFldDTmp, OlyFldETmp, OlyFldFTmp, OlyFldGTmp, GrundigTmp,
+				PhilipsTmp, UserSelectTmp, HttpUploadFldr, AltHttpUploadFldr, FtpUploadFldr, EmailUploadFldr })
+				Directory.CreateDirectory(folder);
+			StartingUp = true;
+			ReadConfiguration();
+			StartingUp = false;
+
+			driveDetector = new Dolinay.DriveDetector();
+			driveDetector.DeviceArrived += new Dolinay.DriveDetectorEventHandler(OnDriveArrived);
+		}
+
+		/// <summary>
+		/// A recorder's drive appeared: unless it is already being handled, reload the settings
+		/// (creating missing destination folders), wait DriveWaitDelay seconds and download it.
+		/// </summary>
+		private void OnDriveArrived(object sender, Dolinay.DriveDetectorEventArgs e)
+		{
+			if (driveList.Contains(e.Drive))
+				return;
+			driveList.Add(e.Drive);
+			ReadConfiguration();
+			PauseApp(Convert.ToInt32(DriveWaitDelay) * 1000);
+			Downloading = true;
+			MoveOlympus(e.Drive);
+		}
+
 		#region Move Olympus
 
 		/// <summary>
