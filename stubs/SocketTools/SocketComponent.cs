@@ -4,6 +4,9 @@
 // assembly may initialize a component, through the internal InitializeForTests.
 using System;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("DssExtractor.Tests")]
 
 namespace SocketTools
 {
