@@ -17,7 +17,7 @@ namespace Dolinay
     public string Drive = "";
   }
 
-  public class DriveDetector : IDisposable
+  public class DriveDetector
   {
     public event DriveDetectorEventHandler DeviceArrived;
 
@@ -50,11 +50,6 @@ namespace Dolinay
         if (DeviceArrived != null)
           DeviceArrived(this, new DriveDetectorEventArgs { Drive = folder + "\\" });
       }
-    }
-
-    public void Dispose()
-    {
-      timer.Dispose();
     }
   }
 }
