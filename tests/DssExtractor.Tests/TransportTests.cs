@@ -97,4 +97,38 @@ public class TransportTests
             Assert.False(retry.Enabled);
         }
     }
+
+    static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
+        parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+
+    [Fact]
+    public void ManualDownloadTransportsPickedFilesToUserSelectDestination()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.WriteConfig();
+            Directory.CreateDirectory(app.Root + "Dest/UserSelect");
+            string picked = MakeFile(app.Root + "picked/one.mp3");
+            MakeFile(app.Root + "picked/two.wav");
+            MainForm form = app.Start();
+            PumpUntil(() => app.Dialogs.Count == 3);
+            app.Answer = open =>
+            {
+                Control[] controls = Descendants(open).ToArray();
+                if (!controls.OfType<Label>().Any(label => label.Text == "File name:"))
+                    return false;
+                ComboBox name = controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text != "Audio files");
+                name.Text = "\"one.mp3\" \"two.wav\"";
+                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                return true;
+            };
+            string current = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(app.Root + "picked");
+            Get<ToolStripMenuItem>(form, "tsmiManualDownload").PerformClick();
+            Directory.SetCurrentDirectory(current);
+            Assert.True(File.Exists(app.Root + "Dest/UserSelect/one.mp3"));
+            Assert.True(File.Exists(app.Root + "Dest/UserSelect/two.wav"));
+            Assert.True(File.Exists(picked));
+        }
+    }
 }
