@@ -112,20 +112,22 @@ public class TransportTests
             MakeFile(app.Root + "picked/two.wav");
             MainForm form = app.Start();
             PumpUntil(() => app.Dialogs.Count == 3);
+            int step = 0;
             app.Answer = open =>
             {
                 Control[] controls = Descendants(open).ToArray();
-                if (!controls.OfType<Label>().Any(label => label.Text == "File name:"))
+                if (!controls.OfType<Label>().Any(label => label.Text == "File name:") || ++step > 30)
                     return false;
-                ComboBox name = controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text != "Audio files");
-                name.Text = "\"one.mp3\" \"two.wav\"";
-                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                if (step <= 2)
+                {
+                    // First the folder, then the two files in it, as a user types them.
+                    ComboBox name = controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text != "Audio files");
+                    name.Text = step == 1 ? app.Root + "picked" : "\"one.mp3\" \"two.wav\"";
+                    controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                }
                 return true;
             };
-            string current = Directory.GetCurrentDirectory();
-            Directory.SetCurrentDirectory(app.Root + "picked");
             Get<ToolStripMenuItem>(form, "tsmiManualDownload").PerformClick();
-            Directory.SetCurrentDirectory(current);
             Assert.True(File.Exists(app.Root + "Dest/UserSelect/one.mp3"));
             Assert.True(File.Exists(app.Root + "Dest/UserSelect/two.wav"));
             Assert.True(File.Exists(picked));
