@@ -60,7 +60,7 @@ public class DownloadTests
             app.Answer = form =>
             {
                 TextBox box = form.Controls.OfType<TextBox>().FirstOrDefault();
-                if (box == null || !form.Text.EndsWith(".dss") || form.DialogResult != DialogResult.None)
+                if (box == null || form.DialogResult != DialogResult.None)
                     return false;
                 Assert.Equal("Case", form.Controls.OfType<Label>().Single().Text);
                 box.Text = form.Text.StartsWith("job") ? "CASE-42" : "";
@@ -69,11 +69,12 @@ public class DownloadTests
             };
             app.Start();
             MakeFile(app.Root + "Backup/Olympus/FolderA/job.dss", 10);
-            Connect(app, "rec2", "DSS_FLDA/job.dss", "DSS_FLDB/small.dss");
+            Connect(app, "rec2", "DSS_FLDA/job.dss", "DSS_FLDB/small.dss", "Recorder/Folder_C/job.mp3");
             PumpUntil(() => SystemLog.Contains("jobs transported"), 120);
             byte[] backup = File.ReadAllBytes(app.Root + "Backup/Olympus/FolderA/job+1.dss");
             Assert.Equal("CASE-42", Encoding.ASCII.GetString(backup, 798, 7));
             Assert.Equal(10, new FileInfo(app.Root + "Backup/Olympus/FolderA/job.dss").Length);
+            Assert.Equal(new string('x', 4096), File.ReadAllText(app.Root + "Dest/OlympusC/job.mp3"));
             Assert.True(File.Exists(app.Root + "Dest/OlympusA/job+1.dss"));
             Assert.Contains("small.dss is less than 2049 bytes and was deleted", SystemLog);
             Assert.False(File.Exists(app.Root + "Dest/OlympusB/small.dss"));

@@ -262,8 +262,10 @@ namespace DssExtractor
 									PauseApp(500);
 
                                     // The exact string "true" is required. Any other value,
-                                    // including "True", skips the subject prompt.
-                                    if (PromptForSubject == "true")
+                                    // including "True", skips the subject prompt. Only DSS and
+                                    // DS2 jobs have the subject field at offset 798; other audio
+                                    // files are not asked for one.
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         // The user sees the name after any "+n" suffix has been
                                         // added, which may differ from the name on the recorder.
@@ -415,7 +417,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         // The name shown may already carry the "+n" suffix.
                                         ShowGetSubject(name);
@@ -543,7 +545,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -667,7 +669,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -790,7 +792,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -913,7 +915,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1037,7 +1039,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1161,7 +1163,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1284,7 +1286,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1406,7 +1408,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1529,7 +1531,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1652,7 +1654,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true")
+                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
