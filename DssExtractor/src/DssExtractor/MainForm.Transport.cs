@@ -42,7 +42,6 @@ namespace DssExtractor
 			// Each must therefore end with a path separator.
 			string Destpath = "";
 			string TmpFileNm;
-			string FileToCopyname = "";
             string FileToCopyNameOnly = "";
             string FileToCopyExt = "";
             // BadTransport is set by a copy error, a missing destination or an exception that ends
