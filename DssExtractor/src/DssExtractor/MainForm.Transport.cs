@@ -29,15 +29,15 @@ namespace DssExtractor
 			// Cntr is the total of files copied and removed across all folders. It feeds the log
 			// line, the spoken count and the confirm text.
 			int Cntr = 0;
-			// QryPathA holds the Query dialog outcome and is declared once for the whole run, not
+			// QueryChoice holds the Query dialog outcome and is declared once for the whole run, not
 			// per folder. -1 means ask before the next file, 0 means the user cancelled, 1 means
 			// send only the current file to Destpath, and 2 means send this and every later file
 			// to Destpath. Only the OK branch ever sets it back to -1, so a 0 or a 2 carries into
 			// every later brand folder.
-			int QryPathA = -1;
+			int QueryChoice = -1;
 			tsLabel1.Text = "Transporting";
 			// Destpath is set only from the Query dialog and lives for the whole run, so with
-			// QryPathA at 1 or 2 the last chosen query path is reused. Query paths, like every
+			// QueryChoice at 1 or 2 the last chosen query path is reused. Query paths, like every
 			// destination folder in this method, are joined to file names by plain concatenation.
 			// Each must therefore end with a path separator.
 			string Destpath = "";
@@ -127,11 +127,11 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								// The dialog is shown only while QryPathA is -1 and query slot 1
-								// has both a name and a path. If slot 1 is empty, QryPathA stays
+								// The dialog is shown only while QueryChoice is -1 and query slot 1
+								// has both a name and a path. If slot 1 is empty, QueryChoice stays
 								// -1, neither transport branch below runs, and the file stays in
 								// the holding folder.
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -168,22 +168,22 @@ namespace DssExtractor
                                     // The caption carries the current file name, so with OK the
                                     // destination is chosen file by file.
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
+									DialogResult resQuery = frmQuery.ShowDialog();
 									// The three checks are independent. A result other than
-									// Cancel, OK or Yes leaves QryPathA at -1, so nothing below
+									// Cancel, OK or Yes leaves QueryChoice at -1, so nothing below
 									// runs for this file and the next file brings the dialog up
 									// again.
-									if (resQueryDSS == DialogResult.Cancel)
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									// QueryIndex is mapped straight to slot numbers 1 to 8. Any
 									// other value leaves Destpath as it was for the previous file,
@@ -220,16 +220,16 @@ namespace DssExtractor
 									frmQuery.Close();
                                     frmQuery.Dispose();
 								}
-								// Cancel ends this folder's loop. QryPathA is never reset from 0,
+								// Cancel ends this folder's loop. QueryChoice is never reset from 0,
 								// so every later folder also stops at its first unlocked file
 								// without showing the dialog again. Files left behind stay in
 								// their holding folders, and BadTransport is not set, so no retry
 								// is scheduled for them.
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									// Directory.Exists returns false for a null, empty or
 									// nonexistent path, so such a Destpath ends up in the
@@ -342,7 +342,7 @@ namespace DssExtractor
 										MessageBox.Show("UserSelect Files Not Transported - " + Destpath + " Not Found!", "DssExtractorPro Transport Error",
 											MessageBoxButtons.OK, MessageBoxIcon.Error);
 										// A missing query path ends this folder and sets
-										// BadTransport. QryPathA keeps its value, so the next
+										// BadTransport. QueryChoice keeps its value, so the next
 										// folder goes straight to the same path without the
 										// dialog.
 										WriteErrorLog("UserSelect Files Not Transported - Query Path Not Found!");
@@ -352,15 +352,15 @@ namespace DssExtractor
 									
 									// The reset only happens after a successful copy or a
 									// small-file delete, because both error paths above break
-									// first. After an error QryPathA is still 1, so the next
+									// first. After an error QueryChoice is still 1, so the next
 									// folder skips the dialog and sends its first file to the same
 									// Destpath.
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								// Yes leaves QryPathA at 2, so no further dialog appears in this
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								// Yes leaves QueryChoice at 2, so no further dialog appears in this
 								// run. Every remaining file in this and all later folders goes to
 								// the same Destpath.
-								if (QryPathA == 2)
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -430,7 +430,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -516,7 +516,7 @@ namespace DssExtractor
 				// Grundig
 				if (System.IO.Directory.Exists(GrundigTmp))
 				{
-					// Same steps as the UserSelect block, applied to GrundigTmp. QryPathA arrives
+					// Same steps as the UserSelect block, applied to GrundigTmp. QueryChoice arrives
 					// with whatever value the UserSelect block left.
 					System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(GrundigTmp);
 					List<System.IO.FileInfo> files = new List<System.IO.FileInfo>();
@@ -560,10 +560,10 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								// QryPathA is not reset between folders. After Yes in an earlier
+								// QueryChoice is not reset between folders. After Yes in an earlier
 								// folder no dialog appears here, and after Cancel the loop ends at
 								// this folder's first unlocked file.
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -596,18 +596,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -640,13 +640,13 @@ namespace DssExtractor
                                     frmQuery.Dispose();
 								}
 								// A Cancel given in any earlier folder also ends this folder here.
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
 								// OK sends only this file to Destpath; the reset to -1 at the end
 								// of this branch brings the dialog back for the next file.
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -723,11 +723,11 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
 								// With 2 there is no reset, so later Olympus and Philips files go
 								// to this Destpath as well.
-								if (QryPathA == 2)
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -797,7 +797,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -923,9 +923,9 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								// Shown only while QryPathA is -1; a Yes or Cancel from UserSelect
+								// Shown only while QueryChoice is -1; a Yes or Cancel from UserSelect
 								// or Grundig suppresses it here.
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -958,18 +958,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -1003,11 +1003,11 @@ namespace DssExtractor
 								}
 								// A Cancel here also ends folders B to G and Philips at their
 								// first unlocked file.
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -1085,9 +1085,9 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								if (QryPathA == 2)
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -1157,7 +1157,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -1280,9 +1280,9 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								// QryPathA carries over from folder A and earlier, as in every
+								// QueryChoice carries over from folder A and earlier, as in every
 								// later folder.
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -1315,18 +1315,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -1358,11 +1358,11 @@ namespace DssExtractor
 									frmQuery.Close();
                                     frmQuery.Dispose();
 								}
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -1433,9 +1433,9 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								if (QryPathA == 2)
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -1505,7 +1505,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -1627,7 +1627,7 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -1660,18 +1660,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -1703,11 +1703,11 @@ namespace DssExtractor
 									frmQuery.Close();
                                     frmQuery.Dispose();
 								}
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -1778,9 +1778,9 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								if (QryPathA == 2)
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -1850,7 +1850,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -1972,7 +1972,7 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -2005,18 +2005,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -2048,11 +2048,11 @@ namespace DssExtractor
 									frmQuery.Close();
                                     frmQuery.Dispose();
 								}
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -2123,9 +2123,9 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								if (QryPathA == 2)
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -2195,7 +2195,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -2317,7 +2317,7 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -2350,18 +2350,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -2393,11 +2393,11 @@ namespace DssExtractor
 									frmQuery.Close();
                                     frmQuery.Dispose();
 								}
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -2468,9 +2468,9 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								if (QryPathA == 2)
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -2540,7 +2540,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -2662,7 +2662,7 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -2695,18 +2695,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -2738,11 +2738,11 @@ namespace DssExtractor
 									frmQuery.Close();
                                     frmQuery.Dispose();
 								}
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -2813,9 +2813,9 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								if (QryPathA == 2)
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -2885,7 +2885,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -3007,7 +3007,7 @@ namespace DssExtractor
 									MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
 									break;
 								}
-								if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+								if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
 								{
 									QueryForm frmQuery = new QueryForm();
 									frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -3040,18 +3040,18 @@ namespace DssExtractor
 										frmQuery.cbQueryName.Items.Add(QueryName8);
 									}
                                     frmQuery.Text = TmpFileNm;
-									DialogResult resQueryDSS = frmQuery.ShowDialog();
-									if (resQueryDSS == DialogResult.Cancel)
+									DialogResult resQuery = frmQuery.ShowDialog();
+									if (resQuery == DialogResult.Cancel)
 									{
-										QryPathA = 0;
+										QueryChoice = 0;
 									}
-									if (resQueryDSS == DialogResult.OK)
+									if (resQuery == DialogResult.OK)
 									{
-										QryPathA = 1;
+										QueryChoice = 1;
 									}
-									if (resQueryDSS == DialogResult.Yes)
+									if (resQuery == DialogResult.Yes)
 									{
-										QryPathA = 2;
+										QueryChoice = 2;
 									}
 									switch (frmQuery.QueryIndex)
 									{
@@ -3083,11 +3083,11 @@ namespace DssExtractor
 									frmQuery.Close();
                                     frmQuery.Dispose();
 								}
-								if (QryPathA == 0)
+								if (QueryChoice == 0)
 								{
 									break;
 								}
-								if (QryPathA == 1)
+								if (QueryChoice == 1)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -3158,9 +3158,9 @@ namespace DssExtractor
 										break;
 									}
 									
-									QryPathA = -1;
-								}  // end if QryPathA 1
-								if (QryPathA == 2)
+									QueryChoice = -1;
+								}  // end if QueryChoice 1
+								if (QueryChoice == 2)
 								{
 									if (System.IO.Directory.Exists(Destpath))
 									{
@@ -3230,7 +3230,7 @@ namespace DssExtractor
 										BadTransport = true;
 										break;
 									}
-								}  // end if QryPathA 2
+								}  // end if QueryChoice 2
 							}
 							else
 							{
@@ -3355,9 +3355,9 @@ namespace DssExtractor
                                     MessageBox.Show("Query is enabled but no query paths are set in the configuration so no files will be transported", "DssExtractorPro Transport Error");
                                     break;
                                 }
-                                // With QryPathA still 2 from an earlier folder, no dialog is shown
+                                // With QueryChoice still 2 from an earlier folder, no dialog is shown
                                 // and these files go to the last chosen Destpath.
-                                if ((QryPathA == -1) && (QueryName1 != "") && (QueryPath1 != ""))
+                                if ((QueryChoice == -1) && (QueryName1 != "") && (QueryPath1 != ""))
                                 {
                                     QueryForm frmQuery = new QueryForm();
                                     frmQuery.cbQueryName.Items.Add(QueryName1);
@@ -3390,18 +3390,18 @@ namespace DssExtractor
                                         frmQuery.cbQueryName.Items.Add(QueryName8);
                                     }
                                     frmQuery.Text = TmpFileNm;
-                                    DialogResult resQueryDSS = frmQuery.ShowDialog();
-                                    if (resQueryDSS == DialogResult.Cancel)
+                                    DialogResult resQuery = frmQuery.ShowDialog();
+                                    if (resQuery == DialogResult.Cancel)
                                     {
-                                        QryPathA = 0;
+                                        QueryChoice = 0;
                                     }
-                                    if (resQueryDSS == DialogResult.OK)
+                                    if (resQuery == DialogResult.OK)
                                     {
-                                        QryPathA = 1;
+                                        QueryChoice = 1;
                                     }
-                                    if (resQueryDSS == DialogResult.Yes)
+                                    if (resQuery == DialogResult.Yes)
                                     {
-                                        QryPathA = 2;
+                                        QueryChoice = 2;
                                     }
                                     switch (frmQuery.QueryIndex)
                                     {
@@ -3433,11 +3433,11 @@ namespace DssExtractor
                                     frmQuery.Close();
                                     frmQuery.Dispose();
                                 }
-                                if (QryPathA == 0)
+                                if (QueryChoice == 0)
                                 {
                                     break;
                                 }
-                                if (QryPathA == 1)
+                                if (QueryChoice == 1)
                                 {
                                     if (System.IO.Directory.Exists(Destpath))
                                     {
@@ -3508,9 +3508,9 @@ namespace DssExtractor
                                         break;
                                     }
 
-                                    QryPathA = -1;
-                                }  // end if QryPathA 1
-                                if (QryPathA == 2)
+                                    QueryChoice = -1;
+                                }  // end if QueryChoice 1
+                                if (QueryChoice == 2)
                                 {
                                     if (System.IO.Directory.Exists(Destpath))
                                     {
@@ -3580,7 +3580,7 @@ namespace DssExtractor
                                         BadTransport = true;
                                         break;
                                     }
-                                }  // end if QryPathA 2
+                                }  // end if QueryChoice 2
                             }
                             else
                             {
