@@ -21,9 +21,6 @@ namespace DssExtractor
             // any transport work can touch those folders.
             if (loadError)
             {
-                // Each folder scan throws if its directory is missing; the download temp folder is
-                // searched recursively, the upload folders only at top level, and extensions are
-                // matched case-insensitively on the path ending.
                 WriteErrorLog("Error reading AlternatePaths file - closing application!");
                 WriteSystemLog("Error reading AlternatePaths file - closing application!");
                 this.Close();
@@ -69,6 +66,9 @@ namespace DssExtractor
                 // Put allowed audio file extensions to array
                 string[] allowedExtensions = new[] { "dss", "ds2", "mp3", "wma", "wav", "m4a" };
 
+                // Each folder scan throws if its directory is missing; the download temp folder is
+                // searched recursively, the upload folders only at top level, and extensions are
+                // matched case-insensitively on the path ending.
                 // Check contents of download tmp directory
                 List<string> downloadTmpAudioFile =
                     Directory.GetFiles(this.DownloadTmp.TrimEnd('\\'), @"*.*", SearchOption.AllDirectories)
