@@ -1008,6 +1008,15 @@ namespace DssExtractor
       }
 
       /// <summary>
+      /// True for the dictation formats, DSS and DS2, whose header holds the subject field at
+      /// offset 798; other audio files have no such field.
+      /// </summary>
+      private static bool HasSubjectField(string ext)
+      {
+         return ext.ToLower() == ".dss" || ext.ToLower() == ".ds2";
+      }
+
+      /// <summary>
       /// Shows a message without waiting for it; it closes itself after the given time.
       /// </summary>
       private void ShowInfoForm(string message, int milliseconds, bool topMost)

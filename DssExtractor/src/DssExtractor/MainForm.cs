@@ -265,7 +265,7 @@ namespace DssExtractor
                                     // including "True", skips the subject prompt. Only DSS and
                                     // DS2 jobs have the subject field at offset 798; other audio
                                     // files are not asked for one.
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         // The user sees the name after any "+n" suffix has been
                                         // added, which may differ from the name on the recorder.
@@ -417,7 +417,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         // The name shown may already carry the "+n" suffix.
                                         ShowGetSubject(name);
@@ -545,7 +545,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -669,7 +669,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -792,7 +792,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -915,7 +915,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1039,7 +1039,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1163,7 +1163,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1286,7 +1286,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1408,7 +1408,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1531,7 +1531,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
@@ -1654,7 +1654,7 @@ namespace DssExtractor
 									tsProgbar.Value = i;
 									PauseApp(500);
 
-                                    if (PromptForSubject == "true" && (ext.ToLower() == ".dss" || ext.ToLower() == ".ds2"))
+                                    if (PromptForSubject == "true" && HasSubjectField(ext))
                                     {
                                         ShowGetSubject(name);
                                         if (SubjectNumber != "")
