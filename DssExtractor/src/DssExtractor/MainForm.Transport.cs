@@ -3894,6 +3894,8 @@ namespace DssExtractor
 			if (!HaveAltHttpHost)
 			{
 				WriteSystemLog("No alternate Http host is set - files stay in " + folder);
+				// TransportJobs sets AltUploading after this returns; an empty run clears it again
+				// when it completes.
 				StartUpload(new List<string>(), url, null, () => AltUploading = false);
 				return;
 			}
